@@ -9,6 +9,8 @@ public class GPGsManager : MonoBehaviour {
 		// begin with a fresh Start for them to count from zero.
 		countDashInOneRun = 0;
 		countCoinCollectedInOneRun = 0;
+		UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 
 		if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED && UM_GameServiceManager.Instance.Player != null) {
 			Debug.Log("Welcome Google Play User \nID: " + UM_GameServiceManager.Instance.Player.PlayerId);
