@@ -57,9 +57,9 @@ public class GPGsManager : MonoBehaviour {
 	
 	public void Achievement_Collect_Coin_500_In_One_Run () {
 		countCoinCollectedInOneRun ++;
-		// The unlock is attempted only once the count passes totalCoinCollectedInOneRun. With 500,
-		// that is the 501st coin, and the unlock is repeated for every coin after it.
-		if (countCoinCollectedInOneRun <= totalCoinCollectedInOneRun) {
+		// The unlock is attempted only once the count reaches totalCoinCollectedInOneRun. With 500,
+		// that is the 500th coin, and the unlock is repeated for every coin after it.
+		if (countCoinCollectedInOneRun < totalCoinCollectedInOneRun) {
 			return;
 		}
 
