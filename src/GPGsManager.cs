@@ -136,6 +136,7 @@ public class GPGsManager : MonoBehaviour {
 	/// failure it logs the error code and description.
 	/// </summary>
 	void HandleActionScoreSubmitted (UM_LeaderboardResult res) {
+		UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
 		if(res.IsSucceeded) {
 			var score = res.Leaderboard.GetCurrentPlayerScore(UM_TimeSpan.ALL_TIME, UM_CollectionType.GLOBAL);
 			Debug.Log("Score submitted, new player high score: " + score.LongScore);
