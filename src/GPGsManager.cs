@@ -18,6 +18,12 @@ public class GPGsManager : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+		UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
+	}
+
 	#region Login
 	public void Login() {
 		// The callback receives true when authentication succeeded.
@@ -116,6 +122,7 @@ public class GPGsManager : MonoBehaviour {
 
 	public void PostScoreToLeaderboard (int score) {
 		if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
+			UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
 			UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 			UM_GameServiceManager.instance.SubmitScore (leaderboardFarFarAwayID, score);
 		}

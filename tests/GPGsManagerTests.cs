@@ -78,6 +78,13 @@ public class GPGsManagerTests {
 	}
 
 	[Fact]
+	public void ADestroyedComponentIsNoLongerCalled () {
+		var live = Run ("g42:Ana", "Login").Split ("Player Connected").Length;
+		// This Start registers the handlers once more, and OnDestroy takes them off again.
+		Assert.Equal (live, Run ("g42:Ana", "OnDestroy", "Login").Split ("Player Connected").Length);
+	}
+
+	[Fact]
 	public void ShowsAchievementsAndLeaderboards () {
 		var output = Run ("g42:Ana", "Login", "Achievement_New_Character", "PostScoreToLeaderboard 5", "ShowAchievement", "ShowLeaderboard", "ShowLeaderboardBasedOnID x");
 		Assert.Contains ("Achievements:\n  newCharacter: unlocked\nLeaderboards:\n  leaderboard_far_far_away: 5\nx: no score", output);
