@@ -27,8 +27,8 @@ public class GPGsManager : MonoBehaviour {
 	#region Login
 	public void Login() {
 		// The callback receives true when authentication succeeded.
-		Social.localUser.Authenticate ((bool it) => {
-			if (it) {
+		Social.localUser.Authenticate ((bool success) => {
+			if (success) {
 				Debug.Log("Login Successful");
 			} else {
 				Debug.Log("Login Failed");
